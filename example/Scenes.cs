@@ -79,12 +79,13 @@ public static class Scenes
 
 		// プレイヤー
 		var player = Add<Player>("Player");
+		player.transform.position = new Vector3(0, -3.7f, 0);
 		var skeleton = Add<SkeletonAnimation>("Spine", player.transform);
 		player.skeletonAnimation = skeleton;
 		player.spineObj = skeleton.gameObject;
 		player.mousePosObj = new GameObject("Mouth");
 		player.mousePosObj.transform.SetParent(player.transform, false);
-		player.mousePosObj.transform.localPosition = new Vector3(-0.5f, 0.2f, 0);
+		player.mousePosObj.transform.localPosition = new Vector3(0, 0.3f, 0);
 		player.nameText = Label("NameText", texts);
 		player.tapEffectPrefab = Prefab("TapEffect", () => Add<ParticleSystem>("TapEffect").gameObject.AddComponent<Particle>().gameObject);
 

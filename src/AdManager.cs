@@ -80,7 +80,7 @@ public class AdManager : MonoBehaviour {
 
 	private void InitBanner()
 	{
-		Debug.Log("InitBanner:" + adTypeData.inst_type);
+		Debug.Log("InitBanner:" + adTypeData.banner_type);
 		GameObject obj = null;
 		// Unknown values fall through to AdMob. The null checks keep one banner per network if
 		// this runs again.

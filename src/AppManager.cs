@@ -220,7 +220,7 @@ public class AppManager : MonoBehaviour
 
 
         waterManager.SetWaterCleen();
-        state = STATE.NORMAL;
+        state = STATE.NEW;
 
     }
 
