@@ -29,6 +29,7 @@ public abstract class Play : IDisposable
 		File.WriteAllText(AdType, "[]");
 		Language("en_US.UTF-8");
 		GoogleAnalyticsForApps.Sent.Clear();
+		UnityEngine.Random.InitState(7);
 	}
 
 	public void Dispose()

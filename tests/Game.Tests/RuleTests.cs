@@ -228,9 +228,10 @@ public class RuleTests : Play
 		for (int i = 0; i < 60 * 25; i++) { Engine.Frame(); top = Math.Max(top, pet.position.y); }
 		Assert.InRange(top, 4.85f, 5f);
 		Do("press food", "tap 0 0");
-		var food = Find<Food>().transform.position;
+		var food = Find<Food>().transform;
+		float before = Vector2.Distance(pet.position, food.position);
 		Engine.Run(1f);
-		Assert.True(Vector2.Distance(pet.position, food) < Vector2.Distance(new Vector2(-3.2f, -5.68f), food) - 0.4f || pet.position.y > 4);
+		Assert.True(Vector2.Distance(pet.position, food.position) < before);
 	}
 
 	[Fact]
