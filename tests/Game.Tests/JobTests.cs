@@ -448,7 +448,10 @@ public class JobTests : Play
 		var self = new GameObject("self").AddComponent<SelfDestroy>();
 		self.ExecDestroy();
 		var cam = new GameObject("bg").AddComponent<BgCamera>();
+		var anim = new GameObject("anim").AddComponent<Animation>();
+		typeof(Animation).GetMethod("OnAnimationFinish", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(anim, null);
 		Engine.Frame();
+		Assert.Null(GameObject.Find("anim"));
 		Assert.Null(GameObject.Find("self"));
 		Assert.Null(GameObject.Find("bg"));
 	}
