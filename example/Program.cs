@@ -35,7 +35,7 @@ public static class Program
 		{
 			case "look": Look(); return;
 			case "wait": Engine.Run(float.Parse(arg, System.Globalization.CultureInfo.InvariantCulture)); return;
-			case "press": Object.FindObjectOfType<ButtonManager>().OnButtonInput(arg); break;
+			case "press": Object.FindObjectOfType<ButtonManager>()?.OnButtonInput(arg); break;
 			case "choose":
 				var panel = Object.FindObjectOfType<PlayerSelectPanel>();
 				if (panel != null && panel.transform.Find(arg) != null) panel.OnSelectButtonClick(arg);
