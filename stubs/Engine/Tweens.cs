@@ -35,8 +35,8 @@ namespace uTools
             isPlaying = false;
         }
 
-        // Called by each subclass's Update.
-        protected void Tick()
+        // The engine finds this private Update on the base class for every tween.
+        void Update()
         {
             if (!isPlaying) return;
             float dt = Time.deltaTime;
@@ -73,8 +73,6 @@ namespace uTools
         public Vector3 from;
         public Vector3 to;
 
-        void Update() { Tick(); }
-
         protected override void Apply(float t)
         {
             transform.localScale = Vector3.LerpUnclamped(from, to, t);
@@ -86,8 +84,6 @@ namespace uTools
         public float from = 0f;
         public float to = 1f;
         public float value { get; private set; }
-
-        void Update() { Tick(); }
 
         protected override void Apply(float t)
         {
@@ -105,8 +101,6 @@ namespace uTools
     {
         public Vector3 from;
         public Vector3 to;
-
-        void Update() { Tick(); }
 
         protected override void Apply(float t)
         {
