@@ -35,7 +35,10 @@ public static class Program
 		{
 			case "look": Look(); return;
 			case "wait": Engine.Run(float.Parse(arg, System.Globalization.CultureInfo.InvariantCulture)); return;
-			case "press": Object.FindObjectOfType<ButtonManager>()?.OnButtonInput(arg); break;
+			case "press":
+				if (arg == "pool" && !PoolButtonShown()) { Console.WriteLine("the pool button is not shown"); break; }
+				Object.FindObjectOfType<ButtonManager>()?.OnButtonInput(arg);
+				break;
 			case "choose":
 				var panel = Object.FindObjectOfType<PlayerSelectPanel>();
 				if (panel != null && panel.transform.Find(arg) != null) panel.OnSelectButtonClick(arg);
@@ -72,7 +75,13 @@ public static class Program
 		Engine.Frame();
 	}
 
-	/// <summary>Prints the screen: texts, open dialogs and panels, the pet, the fade and the water tint.</summary>
+	static bool PoolButtonShown()
+	{
+		var grow = Object.FindObjectOfType<GrowManager>();
+		return grow != null && grow.poolChangeButton.gameObject.activeInHierarchy;
+	}
+
+	/// <summary>Prints the screen: texts, open dialogs and panels, the pool button, the pet, the fade and the water tint.</summary>
 	public static void Look()
 	{
 		Console.WriteLine("--- scene " + Application.loadedLevelName);
@@ -84,6 +93,7 @@ public static class Program
 				.Concat(p.gameObject.GetComponentsInChildren<Button>().Select(b => "button " + b.name))));
 		foreach (var t in Object.FindObjectsOfType<Text>().Where(t => !(t.transform.parent?.GetComponent<DialogWindow>() != null)))
 			Console.WriteLine(t.name + ": " + t.text.Replace("\n", "\\n"));
+		if (PoolButtonShown()) Console.WriteLine("[button] PoolButton");
 		var player = Object.FindObjectOfType<Player>();
 		if (player != null)
 		{

@@ -93,7 +93,7 @@ public class AppManager : MonoBehaviour
 
                 // プレイヤー未選択
                 if(FindObjectOfType<Player>().GetPlayerType() == string.Empty) {
-                    state = STATE.PLAYER_SELECT;
+                    StartPlayerSelect();
                     return;
 
                 }

@@ -25,9 +25,10 @@ public class JobTests : Play
 	}
 
 	[Fact]
-	public void FirstLaunch_ChoosingThePetStartsTheTutorialAndFillsTheTexts()
+	public void FirstLaunch_ChoosingThePetStartsTheTutorialAndFillsTheTexts_AnUnansweredChoiceComesBack()
 	{
 		Launch();
+		Relaunch();
 		Assert.Equal(S("SELECT_PANEL_TITLE", S("DEFAULT_NAME")), Text("SelectTitle"));
 		Assert.Null(GameObject.Find("Canvas"));
 		Do("choose red");
@@ -165,9 +166,11 @@ public class JobTests : Play
 	}
 
 	[Fact]
-	public void Pool_UpgradeMakesThePetSmaller_CancelChangesNothing()
+	public void Pool_UpgradeMakesThePetSmaller_CancelChangesNothing_HiddenButtonCannotBePressed()
 	{
 		NewGame();
+		Do("press pool");
+		Assert.Null(Dialog);
 		Ago("firstSaveDate", 366);
 		Relaunch();
 		Do("click ok", "press pool");
