@@ -19,9 +19,10 @@ public class AdmobInterstitial : MonoBehaviour
 
 	public void Show()
 	{
-		// A new request replaces the unloaded ad before Show is called on it.
+		// A new request replaces the unloaded ad, destroyed first, before Show is called on it.
 		if(!interstitial.IsLoaded())
 		{
+			interstitial.Destroy();
 			RequestInterstitial();
 		}
 		interstitial.Show();

@@ -114,14 +114,14 @@ public class AudioManager : MonoBehaviour
                 GUI.Label(new Rect(20, 30 + (i++) * 20, 180, 20), "Crossfade Ratio : " + CrossFadeRatio.ToString("0.00"));
                 
                 i = 0;
-                foreach(AudioClip clip in AudioClipDict.Values)
+                foreach(string clipName in AudioClipDict.Keys)
                 {
-                    bool isPlayed = CurrentAudioSource != null && CurrentAudioSource.clip == AudioClipDict[clip.name];
+                    bool isPlayed = CurrentAudioSource != null && CurrentAudioSource.clip == AudioClipDict[clipName];
                     if (GUI.Button(new Rect(20, 100 + (i) * 25, 40, 20),"Play"))
                     {
-                        PlayBgm(clip.name);
+                        PlayBgm(clipName);
                     }
-                    string prefix = string.Format("[{0}] {1}", isPlayed ? "X" : "_", clip.name);
+                    string prefix = string.Format("[{0}] {1}", isPlayed ? "X" : "_", clipName);
                     GUI.Label(new Rect(70, 100 + (i) * 25, 1000, 20), prefix );
                     
                     i++;
@@ -151,8 +151,9 @@ public class AudioManager : MonoBehaviour
             Debug.LogError(string.Format("BGM名[{0}]が見つかりません。",bgmName));
             return;
         }
-        // Asking for the clip already on the current source does not restart it.
-        if (CurrentAudioSource != null && CurrentAudioSource.clip == AudioClipDict[bgmName]) { //すでに再生中  
+        // Asking for the clip already on the current source does not restart it, unless StopBgm is
+        // fading it out (a fade-out with no fade-in).
+        if (CurrentAudioSource != null && CurrentAudioSource.clip == AudioClipDict[bgmName] && (fadeOutCoroutine == null || fadeInCoroutine != null)) { //すでに再生中  
             return;
         }
 
@@ -178,7 +179,7 @@ public class AudioManager : MonoBehaviour
             Debug.LogError(string.Format("BGM名[{0}]が見つかりません。",bgmName));
             return;
         }
-        if (CurrentAudioSource != null && CurrentAudioSource.clip == AudioClipDict[bgmName]) { // すでに再生中
+        if (CurrentAudioSource != null && CurrentAudioSource.clip == AudioClipDict[bgmName] && (fadeOutCoroutine == null || fadeInCoroutine != null)) { // すでに再生中
             return;
         }
 
@@ -311,11 +312,11 @@ public class AudioManager : MonoBehaviour
         if (AudioClipDict.ContainsKey(fileName)) {
             return true;
         }
-        // BGM and SE share one dictionary keyed by clip name, so a name loaded from either folder
-        // is found by both lookups.
+        // BGM and SE share one dictionary keyed by the requested name, so a name loaded from either
+        // folder is found by both lookups.
         var audioClip = Resources.Load<AudioClip>("Audio/BGM/" + fileName);
         if (audioClip != null) {
-            AudioClipDict.Add(audioClip.name, audioClip);
+            AudioClipDict.Add(fileName, audioClip);
             return true;
         }
         return false;
@@ -327,7 +328,7 @@ public class AudioManager : MonoBehaviour
         }
         var audioClip = Resources.Load<AudioClip>("Audio/SE/" + fileName);
         if (audioClip != null) {
-            AudioClipDict.Add(audioClip.name, audioClip);
+            AudioClipDict.Add(fileName, audioClip);
             return true;
         }
         return false;

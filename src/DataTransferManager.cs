@@ -38,7 +38,7 @@ public class DataTransferManager : MonoBehaviour {
 
 	public void GetData(string code) {
 		string url = Define.DATA_TRANSFER_GET_URL;
-		url += "&code=" + code;
+		url += "&code=" + WWW.EscapeURL (code);
 		StartCoroutine(GetJson(url, (string resultText) => {
 			if (resultText != string.Empty) {
 				DataTransferGetResult result = JsonMapper.ToObject<DataTransferGetResult>(resultText);

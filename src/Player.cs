@@ -46,6 +46,7 @@ public class Player : MonoBehaviour
     float actionTimer = 0.0f;
 
     private string currentAnimName;
+    private string currentFaceAnimName;
 	string playerTypeSaveKey = "playerType";
 	string playerNameSaveKey = "playerName";
 
@@ -104,6 +105,7 @@ public class Player : MonoBehaviour
         }
         else if (currentMode == MODE.MOVE_TO_FOOD)
 		{
+			currentPos = GetCurrentPos();
 			currentMode = MODE.WAIT;
 			InitCurrentModeAction();
 		}
@@ -176,10 +178,12 @@ public class Player : MonoBehaviour
             currentMode = MODE.WAIT;
 			break;
         case MODE.MOVE_TO_TAP:
+            currentPos = GetCurrentPos();
             currentMode = MODE.WAIT;
             currentDir = DIR.FRONT;
 			break;
         case MODE.FOOD_EAT_WAIT:
+            currentPos = GetCurrentPos();
             currentMode = MODE.WAIT;
             currentDir = DIR.FRONT;
             break;
@@ -576,13 +580,19 @@ public class Player : MonoBehaviour
             if (motionMaster.motion != string.Empty)
             {
                 spineAnimationState.AddAnimation(motionMaster.layer, motionMaster.motion, motionMaster.is_loop, 0.0f);
-                currentAnimName = motionMaster.next_trigger;
+                currentAnimName = motionMaster.name;
             }
 		}
 	}
 
 	void SetPlayerFaceAnimation(string animName)
 	{
+		if (currentFaceAnimName == animName)
+		{
+			//同じ顔のアニメーションはかけ直さない
+			return;
+		}
+		currentFaceAnimName = animName;
 		MotionMaster motionMaster = MotionMasterManager.Instance.Get(animName);
         if (motionMaster.motion != string.Empty)
         {
@@ -592,6 +602,7 @@ public class Player : MonoBehaviour
 
 	void ClearPlayerFaceAnimation()
 	{
+		currentFaceAnimName = null;
         spineAnimationState.SetEmptyAnimation(1, 0);
 	}
 

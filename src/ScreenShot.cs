@@ -53,6 +53,7 @@ public class ScreenShot : MonoBehaviour {
 		tex.Apply();
 		
 		byte[] pngData = tex.EncodeToPNG ();
+		Destroy (tex);
 		
 		string screenShotPath	= _getRectScreenShotPath ();
 		

@@ -30,7 +30,7 @@ public class ServerNoticeDialog : MonoBehaviour
 	{
 		data = _data;
 
-		if (data.image_url != string.Empty)
+		if (!string.IsNullOrEmpty(data.image_url))
 		{
             //画像ありの場合
 			bodyTextWithImage.text = data.text;

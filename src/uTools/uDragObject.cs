@@ -35,7 +35,7 @@ namespace uTools
 
             // Each drag event starts a 0.02-second tween, with no delay, from the current position
             // by the pointer delta.
-            uTweenPosition.Begin(gameObject, fromPos, toPos, 0.02f, 0f);
+            uTweenPosition.Begin(cacheTarget.gameObject, fromPos, toPos, 0.02f, 0f);
         }
     }
 }

@@ -416,6 +416,12 @@ public class JobTests : Play
 		audio.PlayBgm("bgm1");
 		Assert.Equal(1, Count(Log, "Audio: Play bgm1"));
 		audio.StopBgm();
+		Engine.Run(0.5f);
+		audio.PlayBgm("bgm1");
+		Engine.Run(1.1f);
+		Assert.True(audio.CurrentAudioSource.isPlaying);
+		Assert.Equal(1f, audio.CurrentAudioSource.volume);
+		audio.StopBgm();
 		Engine.Run(1.1f);
 		Assert.False(audio.CurrentAudioSource.isPlaying);
 		audio.PlaySe("eat", 1.5f, 1f);

@@ -263,6 +263,23 @@ public class RuleTests : Play
 	}
 
 	[Fact]
+	public void Audio_ClipsInSubfoldersAreFoundByTheirPath()
+	{
+		string audioDir = Path.Combine(AppContext.BaseDirectory, "Resources", "Audio");
+		Directory.CreateDirectory(Path.Combine(audioDir, "BGM", "sub"));
+		Directory.CreateDirectory(Path.Combine(audioDir, "SE", "sub"));
+		File.Copy(Path.Combine(audioDir, "BGM", "bgm1.wav"), Path.Combine(audioDir, "BGM", "sub", "loop.wav"), true);
+		File.Copy(Path.Combine(audioDir, "SE", "eat.wav"), Path.Combine(audioDir, "SE", "sub", "pop.wav"), true);
+		var audio = AudioManager.Instance;
+		audio.PlayBgm("sub/loop");
+		audio.PlayBgm("sub/loop");
+		audio.PlaySe("sub/pop");
+		audio.PlaySe("sub/pop");
+		Assert.Equal(1, Count(Log, "Audio: Play loop"));
+		Assert.Equal(2, Count(Log, "Audio: PlayOneShot pop"));
+	}
+
+	[Fact]
 	public void NativeAd_TitleAppearsLetterByLetter()
 	{
 		Language("ja_JP.UTF-8");
@@ -301,6 +318,12 @@ public class RuleTests : Play
 		drag.gameObject.AddComponent<RectTransform>();
 		drag.OnDrag(new PointerEventData { delta = new Vector2(10, 5) });
 		Engine.Run(0.05f);
+		Assert.Equal(new Vector3(10, 5, 0).ToString(), drag.transform.localPosition.ToString());
+		var window = new GameObject("window").AddComponent<RectTransform>();
+		drag.target = window;
+		drag.OnDrag(new PointerEventData { delta = new Vector2(-4, 2) });
+		Engine.Run(0.05f);
+		Assert.Equal(new Vector3(-4, 2, 0).ToString(), window.localPosition.ToString());
 		Assert.Equal(new Vector3(10, 5, 0).ToString(), drag.transform.localPosition.ToString());
 	}
 }
