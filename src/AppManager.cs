@@ -190,7 +190,7 @@ public class AppManager : MonoBehaviour
     // 起動時のプレイヤー選択
     private void StartPlayerSelect() {
 
-        GameObject nameInput = Instantiate(playerSelectPanelPrefab);
+        Instantiate(playerSelectPanelPrefab);
         uiCanvas.SetActive(false);
         state = STATE.PLAYER_SELECT;
     }
@@ -271,11 +271,9 @@ public class AppManager : MonoBehaviour
                 PlayerPrefs.SetInt(reviewFlagName, 1);
 
                 // 解析用パラメータ送信
-                GoogleAnalytics.Send("/ReviewDialog/" + ((!result) ? "no" : "yes"));
+                GoogleAnalytics.Send("/ReviewDialog/" + (result ? "yes" : "no"));
                 if(result) {
-                    string url = string.Empty;
-                    url = Define.AN_STORE_URL;
-                    Application.OpenURL(url);
+                    Application.OpenURL(Define.AN_STORE_URL);
                 }
             }
         );

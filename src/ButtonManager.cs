@@ -156,9 +156,7 @@ public class ButtonManager : MonoBehaviour {
                 break;
 
             case "review":
-                string url = string.Empty;
-                url = Define.AN_STORE_URL;
-                Application.OpenURL(url);
+                Application.OpenURL(Define.AN_STORE_URL);
                 break;
 
             // 終了

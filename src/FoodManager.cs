@@ -59,7 +59,7 @@ public class FoodManager : MonoBehaviour {
 
 	public void PostFood () {
 		Vector2 foodDefaultPos = new Vector2(UnityEngine.Random.Range(-3.0f,3.0f),5.8f);
-		GameObject foodObj = Instantiate (foodPrefab, foodDefaultPos, transform.rotation) as GameObject;
+		GameObject foodObj = Instantiate (foodPrefab, foodDefaultPos, transform.rotation);
 		foodObj.name = "food";
 		foodObj.transform.localScale = player.transform.localScale;
         AddCurrentFood (foodObj);
@@ -91,7 +91,7 @@ public class FoodManager : MonoBehaviour {
 		return PlayerPrefs.GetInt (hungryParamSaveKey, 70);
 	}
 	private void _setSavedHungryParam(int num) {
-		num = (int)Mathf.Clamp (num, 0, 100);
+		num = Mathf.Clamp (num, 0, 100);
 		PlayerPrefs.SetInt (hungryParamSaveKey, num);
 		_updateLastHungryParamUpdateDateString ();
 	}
@@ -132,8 +132,7 @@ public class FoodManager : MonoBehaviour {
 	}
 
 	private double _getDeathHungrySeconds() {
-		double hangrySeconds =  60 * 60 * 24 * 4;
-		return hangrySeconds;
+		return 60 * 60 * 24 * 4;
 	}
 
 	public double getHungryNoticeSeconds(int per) {

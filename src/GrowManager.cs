@@ -105,8 +105,7 @@ public class GrowManager : MonoBehaviour {
 	}
 
 	private double _getSizeFromSec(double sec) {
-		double addSize = (double)(sec / (60 * 60 * 24) * ((POOL_CHANGE_COND_SIZE - DEFAULT_SIZE) / 365 ));
-		return addSize;
+		return sec / (60 * 60 * 24) * ((POOL_CHANGE_COND_SIZE - DEFAULT_SIZE) / 365 );
 	}
 	public string getCurrentSizeText () {
 		double currentSize = _getCurrentPlayerSize ();
@@ -114,7 +113,7 @@ public class GrowManager : MonoBehaviour {
 	}
 
 	private string _getSizeText (double size) {
-		return ((double)(size * 10)).ToString("N6") + "cm";
+		return (size * 10).ToString("N6") + "cm";
 	}
 
 	private int _getPoolLv() {

@@ -20,10 +20,8 @@ public class IMobileBanner : MonoBehaviour
 	private void Start()
 	{
 		bool	testModeFlag = false;
-		ids = new IMobileAdIds();
 		// The Android spot id is used on every platform.
 		ids = AnIMobileAdIds;
-		testModeFlag = false;
 
 		IMobileSdkAdsUnityPlugin.registerInline(Define.IMOBILE_DIALOG_PERTNER_ID, Define.IMOBILE_DIALOG_MEDIA_ID ,ids.spotId);	
 		IMobileSdkAdsUnityPlugin.start(ids.spotId);

@@ -14,7 +14,6 @@ public class IMobileInterstitial : MonoBehaviour
 	/// </summary>
 	private void Start()
 	{
-		ids = new IMobileAdIds();
 		ids = AnIMobileAdIds;
 
 		IMobileSdkAdsUnityPlugin.registerFullScreen(Define.IMOBILE_DIALOG_PERTNER_ID, Define.IMOBILE_DIALOG_MEDIA_ID ,ids.spotId);

@@ -54,7 +54,6 @@ public class IMobileNativeAd : MonoBehaviour {
         isInit = true;
 
         // IDの選択
-        ids = new IMobileAdIds();
         ids = AnIMobileAdIds;
 
         // 広告システム初期化
@@ -116,7 +115,6 @@ public class IMobileNativeAd : MonoBehaviour {
         float timer = 0;
         int textNum = 1;
         string allText = AdTitle.text;
-        string dispText = string.Empty;
 
         AdTitle.text = string.Empty;
 

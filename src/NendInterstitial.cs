@@ -15,8 +15,7 @@ public class NendInterstitial : MonoBehaviour {
 
     void Start() {
         // IDの選択
-        var ids = new NendAdIds();
-        ids = AnNendIds;
+        var ids = AnNendIds;
 
         // Nendインテースティシャルを読み込み
         NendUnityPlugin.AD.NendAdInterstitial.Instance.Load(ids.API_KEY, ids.SPOT_ID);

@@ -11,8 +11,7 @@ public class NendInterstitialFull : MonoBehaviour {
 
     void Start() {
         // IDの選択
-        var ids = new NendAdIds();
-        ids = AnNendIds;
+        var ids = AnNendIds;
 
         m_fullBoardAd = NendAdFullBoard.NewFullBoardAd(ids.SPOT_ID, ids.API_KEY);
         m_fullBoardAd.AdLoaded += delegate (NendAdFullBoard instance)

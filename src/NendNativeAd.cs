@@ -60,8 +60,6 @@ public class NendNativeAd : MonoBehaviour {
         isInit = true;
         
         // IDの選択
-        ids = new NendAdIds();
-
         ids = anAdIds;
 
         m_AdClient = NativeAdClientFactory.NewClient(ids.SPOT_ID, ids.API_KEY);
@@ -131,7 +129,6 @@ public class NendNativeAd : MonoBehaviour {
         float timer = 0;
         int textNum = 1;
         string allText = AdTitle.text;
-        string dispText = string.Empty;
 
         AdTitle.text = string.Empty;
 

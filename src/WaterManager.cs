@@ -148,8 +148,7 @@ public class WaterManager : MonoBehaviour {
 	
 	double _getDeathWaterQualitySeconds(){
 		// 604800 s, one week from full to zero.
-		double toDeadSec = (60.0 * 60.0 * 24.0 * 7);
-		return toDeadSec;
+		return 60.0 * 60.0 * 24.0 * 7;
 	}
 	
 	public double getHalfWaterQualitySeconds(){
