@@ -371,48 +371,48 @@ public class AppManager : MonoBehaviour
         int id = 0;
 
         // 空腹
-        double hungryNoticeSeconds = foodManager.getHungryNoticeSeconds(50);
-        if(hungryNoticeSeconds > 0) {
+        double noticeSeconds = foodManager.getHungryNoticeSeconds(50);
+        if(noticeSeconds > 0) {
             string receiveMessage = StringMasterManager.Instance.Get("NOTIFICATION_FEED_1", playerName);
-            Notification.RegisterLocalNotification(id++, hungryNoticeSeconds, receiveMessage);
+            Notification.RegisterLocalNotification(id++, noticeSeconds, receiveMessage);
         }
 
-        hungryNoticeSeconds = foodManager.getHungryNoticeSeconds(25);
-        if(hungryNoticeSeconds > 0) {
+        noticeSeconds = foodManager.getHungryNoticeSeconds(25);
+        if(noticeSeconds > 0) {
             string receiveMessage = StringMasterManager.Instance.Get("NOTIFICATION_FEED_2", playerName);
-            Notification.RegisterLocalNotification(id++, hungryNoticeSeconds, receiveMessage);
+            Notification.RegisterLocalNotification(id++, noticeSeconds, receiveMessage);
         }
 
-        hungryNoticeSeconds = foodManager.getHungryNoticeSeconds(10);
-        if(hungryNoticeSeconds > 0) {
+        noticeSeconds = foodManager.getHungryNoticeSeconds(10);
+        if(noticeSeconds > 0) {
             string receiveMessage = StringMasterManager.Instance.Get("NOTIFICATION_FEED_3", playerName);
-            Notification.RegisterLocalNotification(id++, hungryNoticeSeconds, receiveMessage);
+            Notification.RegisterLocalNotification(id++, noticeSeconds, receiveMessage);
         }
 
-        hungryNoticeSeconds = foodManager.getHungryNoticeSeconds(5);
-        if(hungryNoticeSeconds > 0) {
+        noticeSeconds = foodManager.getHungryNoticeSeconds(5);
+        if(noticeSeconds > 0) {
             string receiveMessage = StringMasterManager.Instance.Get("NOTIFICATION_FEED_4", playerName);
-            Notification.RegisterLocalNotification(id++, hungryNoticeSeconds, receiveMessage);
+            Notification.RegisterLocalNotification(id++, noticeSeconds, receiveMessage);
         }
 
         // 水質
-        hungryNoticeSeconds = waterManager.getHalfWaterQualitySeconds();
-        if(hungryNoticeSeconds > 0) {
+        noticeSeconds = waterManager.getHalfWaterQualitySeconds();
+        if(noticeSeconds > 0) {
             string receiveMessage = StringMasterManager.Instance.Get("NOTIFICATION_WATER_1", playerName);
-            Notification.RegisterLocalNotification(id++, hungryNoticeSeconds, receiveMessage);
+            Notification.RegisterLocalNotification(id++, noticeSeconds, receiveMessage);
         }
 
-        hungryNoticeSeconds = waterManager.getNearDeathWaterQualitySeconds();
-        if(hungryNoticeSeconds > 0) {
+        noticeSeconds = waterManager.getNearDeathWaterQualitySeconds();
+        if(noticeSeconds > 0) {
             string receiveMessage = StringMasterManager.Instance.Get("NOTIFICATION_WATER_2", playerName);
-            Notification.RegisterLocalNotification(id++, hungryNoticeSeconds, receiveMessage);
+            Notification.RegisterLocalNotification(id++, noticeSeconds, receiveMessage);
         }
 
         // 忘れないように
         for(var i = 2; i <= 50; i++) {
-            hungryNoticeSeconds = 604800 * i; // 一週間ごと
+            noticeSeconds = 604800 * i; // 一週間ごと
             string receiveMessage = StringMasterManager.Instance.Get("NOTIFICATION_REMEMBER", playerName);
-            Notification.RegisterLocalNotification(id++, hungryNoticeSeconds, receiveMessage);
+            Notification.RegisterLocalNotification(id++, noticeSeconds, receiveMessage);
         }
 
     }

@@ -137,8 +137,8 @@ public class FoodManager : MonoBehaviour {
 
 	public double getHungryNoticeSeconds(int per) {
 		int hungryParam = _getHungryParam ();
-		int per2 = hungryParam - per;
-		double seconds = _getDeathHungrySeconds () / 100 * per2;
+		int perUntilNotice = hungryParam - per;
+		double seconds = _getDeathHungrySeconds () / 100 * perUntilNotice;
 		return seconds;
 	}
 

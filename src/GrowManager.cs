@@ -79,8 +79,8 @@ public class GrowManager : MonoBehaviour {
 		dayText.text = StringMasterManager.Instance.Get ("UI_DAY", _getDay ());
 	}
 	private int _getDay() {
-		double passedDate = timeManager.getPassedSecFromFirstSaveDate();
-		int day = (int)(passedDate / (60 * 60 * 24)) + 1;
+		double passedSec = timeManager.getPassedSecFromFirstSaveDate();
+		int day = (int)(passedSec / (60 * 60 * 24)) + 1;
 
 		return day;
 	}
@@ -90,17 +90,17 @@ public class GrowManager : MonoBehaviour {
 	}
 
 	private double _getCurrentPlayerSize() {
-		double passedDate = timeManager.getPassedSecFromFirstSaveDate();
-		double playerSize = _getSizeFromSec (passedDate) + DEFAULT_SIZE;
+		double passedSec = timeManager.getPassedSecFromFirstSaveDate();
+		double playerSize = _getSizeFromSec (passedSec) + DEFAULT_SIZE;
 		return playerSize;
 	}
 	private float _getPlayerScale(double size) {
 		return (float)(size / (_getPoolLv () + 1));
 	}
 	private double _getPlayerSizeDiffFromLastBoot() {
-		double passedLastDate = timeManager.getPassedSecFromLastSaveDate();
-		Debug.Log ("前回から" + passedLastDate + "秒経過");
-		double diff = _getSizeFromSec (passedLastDate);
+		double passedSec = timeManager.getPassedSecFromLastSaveDate();
+		Debug.Log ("前回から" + passedSec + "秒経過");
+		double diff = _getSizeFromSec (passedSec);
 		return diff;
 	}
 

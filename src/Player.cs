@@ -86,7 +86,7 @@ public class Player : MonoBehaviour
 		if (isCenter)
 		{
 			transform.position = new Vector2(0.0f, 0.0f);
-			currentPos = Player.POS.FLOAT;
+			currentPos = POS.FLOAT;
 		}
 		ChangeModeRandom();
 		InitCurrentModeAction();
@@ -127,7 +127,7 @@ public class Player : MonoBehaviour
 		case MODE.MOVE_TO_GROUND:
 		case MODE.FALL:
                 transform.position = Vector2.MoveTowards(transform.position, goalPos, currentSpeed * Time.deltaTime);
-                if (Vector2.Distance(transform.position, goalPos) <= walkSpeed)
+                if (Vector2.Distance(transform.position, goalPos) <= 0.1f)
                 {
                     ChangeModeRandom();
                     InitCurrentModeAction();
@@ -348,9 +348,9 @@ public class Player : MonoBehaviour
 
 	string GetRandomAnimationFromList(string[] list)
 	{
-        int range = Random.Range(0, list.Length);
+        int index = Random.Range(0, list.Length);
 
-		return list[range];
+		return list[index];
 	}
 
 	POS GetCurrentPos()
@@ -447,13 +447,13 @@ public class Player : MonoBehaviour
 		float shortest_distance = 0.0f;
 		GameObject target = foodObjList[0];
 
-		foreach (GameObject ite in foodObjList)
+		foreach (GameObject foodObj in foodObjList)
 		{
-			distance = Vector2.Distance(ite.transform.position, mousePosObj.transform.position);
+			distance = Vector2.Distance(foodObj.transform.position, mousePosObj.transform.position);
 			if (shortest_distance == 0.0f || shortest_distance > distance)
 			{
 				shortest_distance = distance;
-				target = ite;
+				target = foodObj;
 			}
 		}
 
@@ -499,13 +499,13 @@ public class Player : MonoBehaviour
         SetPlayerAnimation("eat");
 
         currentFoodTargetObj = null;
-        currentMode = Player.MODE.FOOD_EAT_WAIT;
+        currentMode = MODE.FOOD_EAT_WAIT;
         currentDir = DIR.FRONT;
         actionTimer = 0.8f;
 
         if (GameObject.FindObjectOfType<BgmManager>().IsBgmAbailable())
         {
-            StartCoroutine(this.DelayPlaySe(walkSpeed, "eat", 1.0f));
+            StartCoroutine(this.DelayPlaySe(0.1f, "eat", 1.0f));
         }
     }
 

@@ -29,8 +29,8 @@ public class TimeManager : MonoBehaviour {
 	/// </summary>
 	public double getPassedSecFromLastSaveDate(){
 		DateTime	timeNow				= DateTime.Now;
-		string		getLastSaveDateStr	= _getLastSaveDateString ();
-		DateTime	lastSaveDate		= DateTime.FromBinary(Convert.ToInt64(getLastSaveDateStr));
+		string		lastSaveDateStr	= _getLastSaveDateString ();
+		DateTime	lastSaveDate		= DateTime.FromBinary(Convert.ToInt64(lastSaveDateStr));
 		TimeSpan	diff				= timeNow - lastSaveDate;
 		
 		return diff.TotalSeconds;
@@ -38,8 +38,8 @@ public class TimeManager : MonoBehaviour {
 
 	public double getPassedSecFromFirstSaveDate(){
 		DateTime	timeNow				= DateTime.Now;
-		string		getFirstSaveDateStr	= _getFirstSaveDateString ();
-		DateTime	firstSaveDate		= DateTime.FromBinary(Convert.ToInt64(getFirstSaveDateStr));
+		string		firstSaveDateStr	= _getFirstSaveDateString ();
+		DateTime	firstSaveDate		= DateTime.FromBinary(Convert.ToInt64(firstSaveDateStr));
 		TimeSpan	diff				= timeNow - firstSaveDate;
 		
 		return diff.TotalSeconds;

@@ -53,13 +53,13 @@ public class WaterManager : MonoBehaviour {
 		int quality = _getWaterQuality();
 		waterText.text = quality.ToString() + "%";
 		
-		// The tint grows with dirt: at quality 100 temp is 0 and the cover is fully transparent.
-		// At quality 40, temp is 0.6 and alpha is 187/255*0.6 ≈ 0.44.
-		float temp = (1.0f - (quality / 100f));
-		float r = 87.0f / 255.0f * temp;
-		float g = 150.0f / 255.0f * temp;
-		float b = 0.0f / 255.0f * temp;
-		float a = 187.0f / 255.0f * temp;
+		// The tint grows with dirt: at quality 100 dirtiness is 0 and the cover is fully transparent.
+		// At quality 40, dirtiness is 0.6 and alpha is 187/255*0.6 ≈ 0.44.
+		float dirtiness = (1.0f - (quality / 100f));
+		float r = 87.0f / 255.0f * dirtiness;
+		float g = 150.0f / 255.0f * dirtiness;
+		float b = 0.0f / 255.0f * dirtiness;
+		float a = 187.0f / 255.0f * dirtiness;
 		
 		Color nextColor = new Color(r, g, b, a);
 		watarColorCoverImage.color = nextColor;
@@ -152,16 +152,16 @@ public class WaterManager : MonoBehaviour {
 	}
 	
 	public double getHalfWaterQualitySeconds(){
-		double halfWaterQualityDate = this._getDeathWaterQualitySeconds() * 0.5;
+		double halfWaterQualitySeconds = this._getDeathWaterQualitySeconds() * 0.5;
 		// The result is negative once half the week has passed.
-		double nextHalfWaterQualitySeconds = halfWaterQualityDate - this._getPassedSecFromLastWaterChangeDate();
+		double nextHalfWaterQualitySeconds = halfWaterQualitySeconds - this._getPassedSecFromLastWaterChangeDate();
 		
 		return nextHalfWaterQualitySeconds;
 	}
 	
 	public double getNearDeathWaterQualitySeconds(){
-		double nearDeathWaterQualityDate = this._getDeathWaterQualitySeconds() * 0.85;
-		double nextNearDeathQualitySeconds = nearDeathWaterQualityDate - this._getPassedSecFromLastWaterChangeDate();
+		double nearDeathWaterQualitySeconds = this._getDeathWaterQualitySeconds() * 0.85;
+		double nextNearDeathQualitySeconds = nearDeathWaterQualitySeconds - this._getPassedSecFromLastWaterChangeDate();
 		
 		return nextNearDeathQualitySeconds;
 	}
