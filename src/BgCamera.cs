@@ -10,13 +10,13 @@ public class BgCamera : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Check the is major i phone device.
+	/// Checks whether the screen has the size of a major iPhone.
 	/// </summary>
-	/// <returns>The declared device resolution</returns>
+	/// <returns>True for one of the sizes below</returns>
 	/// <remarks>
-	/// OPhone5
-	/// OPhone6
-	/// OPhone6+
+	/// iPhone5
+	/// iPhone6
+	/// iPhone6+
 	/// </remarks>
 	private bool IsMajorIPhoneDevice()
 	{
