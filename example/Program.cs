@@ -26,11 +26,13 @@ public static class Program
 		if (!Engine.QuitRequested) Command("quit");
 	}
 
-	/// <summary>Runs one typed command, then one frame.</summary>
+	/// <summary>Runs one typed command, then one frame; first a frame if a script has not started.</summary>
 	public static void Command(string line)
 	{
 		var words = line.Split(new[] { ' ' }, 2);
 		string arg = words.Length > 1 ? words[1] : "";
+		// As on a phone, new scripts run Start (and the frame its Updates) before the input reaches them.
+		if (words[0] != "wait" && Engine.Unstarted) Engine.Frame();
 		switch (words[0])
 		{
 			case "look": Look(); return;
